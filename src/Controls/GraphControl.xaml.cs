@@ -150,7 +150,7 @@ namespace CarBloke.Controls
                 // halfway along the range gives 0.5 * (480 - 140) + 70 = 240.
                 double xPosition = ratio * (width - (_marginX * 2)) + _marginX;
 
-                if (xAxisMarker.TickType == AxisMarker.TickTypes.BigTick)
+                if (xAxisMarker.TickType == AxisMarker.TickTypes.Large)
                 {
                     Line tick = new Line();
                     tick.X1 = xPosition;
@@ -182,7 +182,7 @@ namespace CarBloke.Controls
                 // 360 (the axis line) and ratio 1 gives 40.
                 double yPosition = height - (ratio * (height - (_marginY * 2)) + _marginY);
 
-                if (yAxisMarker.TickType == AxisMarker.TickTypes.BigTick)
+                if (yAxisMarker.TickType == AxisMarker.TickTypes.Large)
                 {
                     Line tick = new Line();
                     tick.X1 = _marginX - (_tickLenth / 2);

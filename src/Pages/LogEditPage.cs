@@ -52,8 +52,8 @@ namespace CarBloke.Pages
             // cancel.
             ApplicationBarIconButton first = ApplicationBar.Buttons[0] as ApplicationBarIconButton;
             ApplicationBarIconButton second = ApplicationBar.Buttons[1] as ApplicationBarIconButton;
-            first.Text = Resources._save;
-            second.Text = Resources._cancel;
+            first.Text = LanguageResources.Resources._save;
+            second.Text = LanguageResources.Resources._cancel;
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace CarBloke.Pages
                     if (deleteButton == null)
                     {
                         deleteButton = new ApplicationBarIconButton();
-                        deleteButton.Text = Resources._delete;
+                        deleteButton.Text = LanguageResources.Resources._delete;
                         deleteButton.IconUri = new Uri("/Images/AppBar/delete.png", UriKind.Relative);
                         deleteButton.Click += new EventHandler(appbar_deleteButton_Click);
                         this.ApplicationBar.Buttons.Add(deleteButton);
@@ -212,7 +212,7 @@ namespace CarBloke.Pages
         #region AppBar Events
         private void appbar_deleteButton_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show(Resources.DeleteLogWarning, Resources.DeleteLogTitle, MessageBoxButton.OKCancel) == MessageBoxResult.OK)
+            if (MessageBox.Show(LanguageResources.Resources.DeleteLogWarning, LanguageResources.Resources.DeleteLogTitle, MessageBoxButton.OKCancel) == MessageBoxResult.OK)
             {
                 _saveState = false;
                 App.DeleteLogEntry(this._logEntry);
@@ -225,7 +225,7 @@ namespace CarBloke.Pages
         private void initalizeInterfaceToLogType()
         {
             // fields should ALWAYS have the maximum visibility / definition then update visibility here
-            this.dateTextBlock.Text = Resources._date + " (" + CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + ")";
+            this.dateTextBlock.Text = LanguageResources.Resources._date + " (" + CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern + ")";
             
             // This switch only hides fields, so it relies on every field being visible in the
             // XAML. A type not listed here shows every field under the XAML title.
@@ -234,12 +234,12 @@ namespace CarBloke.Pages
                 case LogEntry.LogTypes.Fuel:
                     this.descriptionTextBlock.Visibility = Visibility.Collapsed;
                     this.descriptionTextBox.Visibility = Visibility.Collapsed;
-                    this.PageTitle.Text = Resources._fuel;
-                    this.odometerTextBlock.Text = Resources._odometer + " (" + ApplicationSettings.ToLongString(ApplicationSettings.Current.DistanceUnit, true) + ")";
-                    this.fuelQuantityTextBlock.Text = Resources._fuel + " (" + ApplicationSettings.ToLongString(ApplicationSettings.Current.VolumeUnit, true) + ")";
+                    this.PageTitle.Text = LanguageResources.Resources._fuel;
+                    this.odometerTextBlock.Text = LanguageResources.Resources._odometer + " (" + ApplicationSettings.ToLongString(ApplicationSettings.Current.DistanceUnit, true) + ")";
+                    this.fuelQuantityTextBlock.Text = LanguageResources.Resources._fuel + " (" + ApplicationSettings.ToLongString(ApplicationSettings.Current.VolumeUnit, true) + ")";
                     // Only fuel entries label cost per volume unit. Other types keep the plain
                     // label because their cost is a total.
-                    this.costTextBlock.Text = Resources._cost + " (" + CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol + " / " + ApplicationSettings.ToShortString(ApplicationSettings.Current.VolumeUnit) + ")";
+                    this.costTextBlock.Text = LanguageResources.Resources._cost + " (" + CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol + " / " + ApplicationSettings.ToShortString(ApplicationSettings.Current.VolumeUnit) + ")";
                     break;
                 case LogEntry.LogTypes.Oil:
                     this.fuelQuantityGrid.Visibility = Visibility.Collapsed;
@@ -248,14 +248,14 @@ namespace CarBloke.Pages
                     this.fullCheckBox.Visibility = Visibility.Collapsed;
                     this.descriptionTextBlock.Visibility = Visibility.Collapsed;
                     this.descriptionTextBox.Visibility = Visibility.Collapsed;
-                    this.PageTitle.Text = Resources._oil;
+                    this.PageTitle.Text = LanguageResources.Resources._oil;
                     break;
                 case LogEntry.LogTypes.Other:
                     this.fuelQuantityGrid.Visibility = Visibility.Collapsed;
                     this.fuelQuantityTextBlock.Visibility = Visibility.Collapsed;
                     this.fuelQuantityTextBox.Visibility = Visibility.Collapsed;
                     this.fullCheckBox.Visibility = Visibility.Collapsed;
-                    this.PageTitle.Text = Resources._maintenance;
+                    this.PageTitle.Text = LanguageResources.Resources._maintenance;
                     break;
             }
         }

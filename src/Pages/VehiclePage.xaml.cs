@@ -285,8 +285,8 @@ namespace CarBloke.Pages
 
         private void deleteMenuItem_Click(object sender, EventArgs e)
         {
-             if( MessageBox.Show( LanguageResources.Resources.DeleteVehicleTitle, 
-                                  LanguageResources.Resources.DeleteVehicleWarning, 
+             if( MessageBox.Show( LanguageResources.Resources.DeleteVehicleWarning, 
+                                  LanguageResources.Resources.DeleteVehicleTitle, 
                                   MessageBoxButton.OKCancel ) == MessageBoxResult.OK )
              {
                  // Requires _vehicle to be set. The page goes back because it no longer has a
