@@ -166,7 +166,7 @@ namespace CarBloke
                         // Makes the day count negative once the trial has ended.
                         if (endTime < DateTime.Now)
                         {
-                            retVal *= -1;
+                            retVal = Math.Min(-1, (endTime.Date - DateTime.Now.Date).Days);
                         }
                     }
                 }

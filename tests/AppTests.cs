@@ -87,6 +87,12 @@ namespace CarBloke.Tests
 
             writeTrialEnd(DateTime.Now.AddDays(-3));
             Assert.Equal(-3, App.GetRemainingTrialDays());
+
+            writeTrialEnd(DateTime.Now.AddMonths(-1));
+            Assert.True(App.GetRemainingTrialDays() < 0);
+
+            writeTrialEnd(DateTime.Today);
+            Assert.True(App.GetRemainingTrialDays() < 0);
         }
 
         private static void writeTrialEnd(DateTime endTime)
