@@ -72,11 +72,12 @@ namespace CarBloke
                 if (log.FullTank)
                 {
                     // A zero-fuel full tank would divide by zero, so the interval is dropped
-                    // instead. previousLog is not advanced here.
+                    // instead, and this fill-up starts the next one.
                     if (fuelAdded == 0)
                     {
                         odometerDelta = 0.0;
                         fuelAdded = 0.0;
+                        previousLog = log;
                         continue;
                     }
                     var milesPerGallon = odometerDelta / fuelAdded;
@@ -285,7 +286,8 @@ namespace CarBloke
 
         /// <summary>
         /// Uses the most recent oil-change entry by LogTime and measures up to the highest odometer
-        /// reading recorded. That reading may come from a log older than the oil change.
+        /// reading recorded. That reading may come from a log older than the oil change. With no
+        /// finite reading recorded, the distance stays NaN.
         /// </summary>
         private static void calculateDistanceSinceOiLChange(ref VehicleStats stats, IOrderedEnumerable<LogEntry> vehicleLogs)
         {
@@ -296,7 +298,7 @@ namespace CarBloke
             if (mostRecentOilChange != null)
             {
                 double odometerAtOilChange = mostRecentOilChange.OdometerReading;
-                double mostRecentOdometer = (from odo in stats.Odometer select odo.Value).Max();
+                double mostRecentOdometer = (from odo in stats.Odometer select odo.Value).DefaultIfEmpty(double.NaN).Max();
                 stats.DistanceSinceOilChange = (mostRecentOdometer - odometerAtOilChange);
             }
         }

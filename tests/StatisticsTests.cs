@@ -51,6 +51,17 @@ namespace CarBloke.Tests
         }
 
         [Fact]
+        public void OilChangeWithNoOdometerReadingLeavesTheDistanceUnknown()
+        {
+            Guid vehicleID = Guid.NewGuid();
+            Log(vehicleID, LogEntry.LogTypes.Oil, new DateTime(2012, 2, 1), double.NaN, 0, false, 40);
+
+            VehicleStats stats = App.LoadVehicleStats(vehicleID);
+
+            Assert.True(double.IsNaN(stats.DistanceSinceOilChange));
+        }
+
+        [Fact]
         public void MissedLogsDropTheOpenIntervalAndRestartTheChain()
         {
             Guid vehicleID = Guid.NewGuid();

@@ -598,9 +598,8 @@ namespace CarBloke.Pages
             if (PhoneApplicationService.Current.State.ContainsKey(key))
             {
                 string text = PhoneApplicationService.Current.State[key] as string;
-                // An empty saved string is not restored, so the field keeps the value loaded from
-                // the entry.
-                if (!String.IsNullOrEmpty(text)) textbox.Text = text;
+                // An empty saved string is restored too, so a field the user cleared stays clear.
+                if (text != null) textbox.Text = text;
             }
         }
         private void restoreState(string key, CheckBox checkBox)

@@ -285,7 +285,8 @@ namespace CarBloke.Pages
 
         private void deleteMenuItem_Click(object sender, EventArgs e)
         {
-             if( MessageBox.Show( LanguageResources.Resources.DeleteVehicleWarning, 
+             if( _vehicle != null &&
+                 MessageBox.Show( LanguageResources.Resources.DeleteVehicleWarning, 
                                   LanguageResources.Resources.DeleteVehicleTitle, 
                                   MessageBoxButton.OKCancel ) == MessageBoxResult.OK )
              {
@@ -298,7 +299,10 @@ namespace CarBloke.Pages
 
         private void editMenuItem_Click(object sender, EventArgs e)
         {
-            this.NavigationService.Navigate(new Uri(PageRegistry.VehicleEditPage + "?vehicleID=" + _vehicle.ID.ToString(), UriKind.Relative));
+            if (_vehicle != null)
+            {
+                this.NavigationService.Navigate(new Uri(PageRegistry.VehicleEditPage + "?vehicleID=" + _vehicle.ID.ToString(), UriKind.Relative));
+            }
         }  
 
 

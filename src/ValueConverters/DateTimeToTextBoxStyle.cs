@@ -16,7 +16,8 @@ namespace CarBloke.ValueConverters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var app = new PhoneApplicationPage();
+            // The theme styles are added to the application's resources at run time.
+            var app = Application.Current;
             Style s = app.Resources["PhoneTextSubtleStyle"] as Style;
 
             if (value is DateTime)
