@@ -55,11 +55,11 @@ namespace CarBloke
                 VehicleStats vehicleStats = App.LoadVehicleStats(this.ID);
                 if (vehicleStats != null)
                 {
-                    double distanceSinceOilChange = vehicleStats.MostRecentFuelEfficiency;
-                    if (!( double.IsNaN(distanceSinceOilChange) || double.IsInfinity(distanceSinceOilChange)))
+                    double fuelEfficiency = vehicleStats.MostRecentFuelEfficiency;
+                    if (!( double.IsNaN(fuelEfficiency) || double.IsInfinity(fuelEfficiency)))
                     {
-                        distanceSinceOilChange = UnitConversions.Efficiency(distanceSinceOilChange, ApplicationSettings.Current.EfficiencyUnit);
-                        efficiency = ((int)Math.Round(distanceSinceOilChange)).ToString() + " " + ApplicationSettings.ToString(ApplicationSettings.Current.EfficiencyUnit);
+                        fuelEfficiency = UnitConversions.Efficiency(fuelEfficiency, ApplicationSettings.Current.EfficiencyUnit);
+                        efficiency = ((int)Math.Round(fuelEfficiency)).ToString() + " " + ApplicationSettings.ToString(ApplicationSettings.Current.EfficiencyUnit);
                     }
                 }
 

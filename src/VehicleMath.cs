@@ -80,12 +80,12 @@ namespace CarBloke
                         previousLog = log;
                         continue;
                     }
-                    var milesPerGallon = odometerDelta / fuelAdded;
+                    var kilometersPerLiter = odometerDelta / fuelAdded;
 
-                    stats.FuelEfficiency.Add(new DateValue<double>(log.LogTime, milesPerGallon));
+                    stats.FuelEfficiency.Add(new DateValue<double>(log.LogTime, kilometersPerLiter));
                     weightedMileageAccumulator.Add(
                         new Triple<double, double, DateTime>(
-                            odometerDelta, milesPerGallon, log.LogTime));
+                            odometerDelta, kilometersPerLiter, log.LogTime));
                     odometerDelta = 0.0;
                     fuelAdded = 0.0;
                 }
@@ -305,7 +305,7 @@ namespace CarBloke
 
         /// <summary>
         /// Calculate fuel efficiency given two log entries
-        /// Returns MPG
+        /// Returns kilometers per liter
         /// </summary>
         internal static double CalculateFuelEfficiency(LogEntry olderLog, LogEntry newerLog)
         {
@@ -317,8 +317,7 @@ namespace CarBloke
                 && !newerLog.MissedLogs && newerLog.FullTank && (newerLog.FuelAdded != 0))
             {
                 double odometerDelta = newerLog.OdometerReading - olderLog.OdometerReading;
-                double milesPerGallon = odometerDelta / newerLog.FuelAdded;
-                retVal = milesPerGallon;
+                retVal = odometerDelta / newerLog.FuelAdded;
             }
             return retVal;
         }

@@ -81,10 +81,9 @@ namespace CarBloke.Pages
                     if (!double.IsNaN(stats.MostRecentFuelEfficiency) && 
                         !double.IsInfinity(stats.MostRecentFuelEfficiency))
                     {
-                        double meters = stats.MostRecentFuelEfficiency;
                         // Stored efficiency is converted to the unit chosen in settings before
                         // display.
-                        double converted = UnitConversions.Efficiency(meters, ApplicationSettings.Current.EfficiencyUnit);
+                        double converted = UnitConversions.Efficiency(stats.MostRecentFuelEfficiency, ApplicationSettings.Current.EfficiencyUnit);
                         FuelEfficiency.Text = converted.ToString("f", CultureInfo.CurrentCulture);
                         FuelEfficiencyUnits.Text = ApplicationSettings.ToString(ApplicationSettings.Current.EfficiencyUnit);
                     }
