@@ -50,10 +50,10 @@ namespace CarBloke.Pages
             InitializeComponent();
             // Application bar buttons are reached by index, in XAML order: save first, then
             // cancel.
-            ApplicationBarIconButton first = ApplicationBar.Buttons[0] as ApplicationBarIconButton;
-            ApplicationBarIconButton second = ApplicationBar.Buttons[1] as ApplicationBarIconButton;
-            first.Text = LanguageResources.Resources._save;
-            second.Text = LanguageResources.Resources._cancel;
+            ApplicationBarIconButton saveButton = ApplicationBar.Buttons[0] as ApplicationBarIconButton;
+            ApplicationBarIconButton cancelButton = ApplicationBar.Buttons[1] as ApplicationBarIconButton;
+            saveButton.Text = LanguageResources.Resources._save;
+            cancelButton.Text = LanguageResources.Resources._cancel;
         }
 
         /// <summary>

@@ -131,10 +131,9 @@ namespace CarBloke.Pages
                 {
                     graph.xAxisMarkers.Add(new AxisMarker("", calibratedStartDate.Ticks, AxisMarker.TickTypes.None));
                     var nextMonth = new DateTime(calibratedStartDate.Year, calibratedStartDate.Month, 1);
-                    // The integer division happens before Floor, so the step is months / 4 rounded
-                    // down. Example: 8 to 11 months step by 2, and 14 months by 3. With months at
-                    // least 8, the step is never below 2.
-                    var monthStep = (int)System.Math.Floor((double)(months / 4));
+                    // Integer division rounds the step down. Example: 8 to 11 months step by 2, and
+                    // 14 months by 3. With months at least 8, the step is never below 2.
+                    var monthStep = months / 4;
                     nextMonth = nextMonth.AddMonths(1);
                     while (nextMonth < calibratedEndDate)
                     {
