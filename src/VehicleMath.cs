@@ -137,10 +137,9 @@ namespace CarBloke
                 orderby x.C
                 select x)
             {
-                DateTime logDate = milesTriple.C;
                 // currentDate starts at DateTime.MinValue, so the first interval always opens a
                 // new month.
-                if (logDate.Year == currentDate.Year && milesTriple.C.Month == currentDate.Month)
+                if (milesTriple.C.Year == currentDate.Year && milesTriple.C.Month == currentDate.Month)
                 {
                     // Continue on;
                     monthAccumulator += milesTriple.A;
@@ -203,8 +202,7 @@ namespace CarBloke
                 {
                     continue;
                 }
-                DateTime logTime = log.LogTime;
-                if (logTime.Year == currentMonth.Year && log.LogTime.Month == currentMonth.Month)
+                if (log.LogTime.Year == currentMonth.Year && log.LogTime.Month == currentMonth.Month)
                 {
                     monthAccumulator += log.Cost;
                 }
@@ -255,8 +253,7 @@ namespace CarBloke
                 {
                     continue;
                 }
-                DateTime logTime = log.LogTime;
-                if (logTime.Year == currentMonth.Year && log.LogTime.Month == currentMonth.Month)
+                if (log.LogTime.Year == currentMonth.Year && log.LogTime.Month == currentMonth.Month)
                 {
                     monthAccumulator += log.OdometerReading;
                 }
